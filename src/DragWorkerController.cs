@@ -43,8 +43,8 @@ public class DragWorkerController : MonoBehaviour
     private void OnDragEnd(WorkerDisplayInstance displayInstance)
     {
         // ActiveLocation is set by pointer hover, so the drop lands on whatever location is under
-        // the pointer, and only if it has no worker.
-        if (LocationDragArea.ActiveLocation != null && LocationDragArea.ActiveLocation.AssignedWorker == null)
+        // the pointer, and only if a worker was picked up and the location has no worker.
+        if (activeDrag != null && LocationDragArea.ActiveLocation != null && LocationDragArea.ActiveLocation.AssignedWorker == null)
         {
             LocationDragArea.ActiveLocation.AssignWorker(displayInstance.theWorker);
             PlaceAudio.Play();
