@@ -4,6 +4,8 @@ using UnityEngine;
 
 public class PauseGameWhileEnabled : MonoBehaviour
 {
+    private bool paused;
+
     private void OnEnable()
     {
         StartCoroutine(DelayedPause());
@@ -21,11 +23,17 @@ public class PauseGameWhileEnabled : MonoBehaviour
         }
 
         Singleton<GameManager>.Instance.IncrementPauseCount();
+        paused = true;
     }
 
     private void OnDisable()
     {
-        // Assumes the manager now exists; each enable should match one decrement.
-        Singleton<GameManager>.Instance.DecrementPauseCount();
+        // Undoes only a pause that was made; the coroutine stops with this component, so a pause
+        // still waiting for the manager is dropped.
+        if (paused)
+        {
+            paused = false;
+            Singleton<GameManager>.Instance.DecrementPauseCount();
+        }
     }
 }

@@ -61,8 +61,9 @@ public class StoryDragHandler : MonoBehaviour
 
     private void OnWorldDragEnd(StoryWorldItem story)
     {
-        // A drop on a slot moves the story into that slot and destroys the world item.
-        if (StoryPublicationSlot.ActiveHover != null)
+        // A drop on an empty slot moves the story into that slot and destroys the world item; a
+        // drop on a full slot puts the card back on the map like any other drop.
+        if (StoryPublicationSlot.ActiveHover != null && StoryPublicationSlot.ActiveHover.ActiveStory == null)
         {
             StoryPublicationSlot.ActiveHover.SetStory(story.theStory);
 

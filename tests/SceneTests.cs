@@ -172,9 +172,10 @@ public class SceneTests
         Run("slide Speed 10", "wait 1.3");
         Assign(1);
         Assign(2);
-        Run("wait 8.5", "drag Story(Clone) Slot1");
+        Run("wait 8.5", "drag Story(Clone) Slot1", "drag Story(Clone) Slot1");
         var published = Objectives.ActiveStories.Single();
         var pending = Objectives.PendingStories.Single();
+        Assert.Equal(pending.Headline, Shown("Story(Clone)/Headline"));
         float pendingDepth = pending.Depth;
         int money = Objectives.Currency;
         int subscribers = Objectives.Subscribers;

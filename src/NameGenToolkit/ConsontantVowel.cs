@@ -56,9 +56,9 @@ namespace NameGenToolkit
 				return defaultVal;
 			}
 
-			// Next excludes its upper bound: 5 and 7 give length 5 or 6, equal values give exactly
-			// that length. Min above Max throws.
-			int length = random.Next(MinLength, MaxLength);
+			// Both bounds are included: 5 and 7 give length 5, 6 or 7, equal values give exactly
+			// that length. Min more than one above Max throws.
+			int length = random.Next(MinLength, MaxLength + 1);
 			char[] chars = new char[length];
 			for (int i = 0; i < length; i++)
 			{
