@@ -58,7 +58,7 @@ public class WorkerGenerator : ScriptableObject
         // list.
         if (unusedSprites.Count() > 0)
         {
-            var choice = FancyExtensions.RandomElement(unusedSprites);
+            var choice = Extensions.RandomElement(unusedSprites);
             usedSprites.Add(choice);
             worker.Image = choice;
         }

@@ -9,7 +9,7 @@ namespace NameGenToolkit
 	/// Both overloads log an error and return default(T) for an empty set. Count() enumerates the
 	/// sequence each time.
 	/// </summary>
-	public static class FancyExtensions
+	public static class Extensions
 	{
 		public static T RandomElement<T>(this IEnumerable<T> set)
 		{
