@@ -38,7 +38,7 @@ public class Location : MonoBehaviour
             var actualDelta = (Singleton<GameManager>.Instance.Now - ActiveOpportunityStartTime).TotalSeconds;
             // Counts down from 1 at creation to 0 at expiry, clamped so elapsed game time past the
             // deadline still reads 0.
-            return Mathf.Clamp01(1 - (float)actualDelta / (float)targetDelta);
+            return Mathf.Clamp01(1 - (float)actualDelta / targetDelta);
         }
     }
     
@@ -56,7 +56,7 @@ public class Location : MonoBehaviour
             var actualDelta = (Singleton<GameManager>.Instance.Now - WorkerStartTime).TotalSeconds;
             // Rises from 0 to 1 as game time passes since assignment; reaching 1 triggers story
             // creation in Update.
-            return Mathf.Clamp01((float)actualDelta / (float)targetDelta);
+            return Mathf.Clamp01((float)actualDelta / targetDelta);
         }
     }
 
@@ -68,8 +68,7 @@ public class Location : MonoBehaviour
 
     public void CreateOpportunity()
     {
-        var opp = PossibleOpportunities.RandomElement();
-        ActiveOpportunity = opp;
+        ActiveOpportunity = PossibleOpportunities.RandomElement();
         ActiveOpportunityStartTime = Singleton<GameManager>.Instance.Now;
         NewOpportunityAudio.Play();
     }

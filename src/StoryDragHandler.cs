@@ -78,8 +78,8 @@ public class StoryDragHandler : MonoBehaviour
             var mouseRay = TargetCamera.ScreenPointToRay(Input.mousePosition);
             // Drop position is where the pointer ray meets the z = 0 plane.
             var zPlane = new Plane(new Vector3(0, 0, -1), Vector3.zero);
-            zPlane.Raycast(mouseRay, out var rayStart);
-            Vector3 hitPoint = mouseRay.GetPoint(rayStart);
+            zPlane.Raycast(mouseRay, out var hitDistance);
+            Vector3 hitPoint = mouseRay.GetPoint(hitDistance);
 
             activeDrag.transform.position = hitPoint;
         }
